@@ -1,0 +1,4 @@
+public interface AnimationListener
+{
+	void ProceedAnimationFinished();
+}

@@ -1,0 +1,9 @@
+public enum Sport
+{
+	NONE,
+	ARCHERY,
+	CYCLING,
+	SPRINT,
+	SWIMMING,
+	CLUBTHROW
+}
