@@ -193,6 +193,11 @@ public class MenuController : MonoBehaviour, AdsTools.AdClickListener
 					}
 				}
 			}
+			//Back key on a device takes the same escape route as the escape button
+			else if(Input.GetKeyDown(KeyCode.Escape))
+			{
+				ProceedMenuButton("ButtonEscape");
+			}
 		}
 		//Proceed animation changing menus if there is an appropriate state
 		else if(IsMenuAnimationActive())
@@ -1538,8 +1543,9 @@ public class MenuController : MonoBehaviour, AdsTools.AdClickListener
             //Turn off delayed trigger
             isAdTriggered = false;
 
-            //Show Ad
+            //Show Ad and mark it for the next click statistics
             adsTools.DisplayAd();
+            isAdShown = true;
         }
     }
 
