@@ -24,7 +24,7 @@ public class AdsTools
 		request = new AdRequest.Builder()
 			.Build();
 		interstitial.OnAdClosed += OnAdClosed;
-		interstitial.OnAdOpening += OnAdOpening;
+		interstitial.OnAdLeavingApplication += OnAdLeavingApplication;
 		interstitial.LoadAd(request);
 	}
 	
@@ -55,7 +55,7 @@ public class AdsTools
 		interstitial.LoadAd(request);
 	}
 	
-	public void OnAdOpening (object sender, System.EventArgs args)
+	public void OnAdLeavingApplication (object sender, System.EventArgs args)
 	{
 		if (!configAdsEnabled)
 		{

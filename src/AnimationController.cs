@@ -44,8 +44,9 @@ public class AnimationController : MonoBehaviour
 		animationFrameIndex = Mathf.RoundToInt(animationShowTime / animationDurationTime * (animationEndFrame - animationStartFrame)) + animationStartFrame;
 		if (isAnimationPlayBackward)
 		{
-			// Mirrors the index for backward play, so the example becomes 24 - 6 = 18.
-			animationFrameIndex = (animationEndFrame - animationFrameIndex);
+			// Mirrors the index within the start-end range for backward play, so the example becomes
+			// 24 + 0 - 6 = 18.
+			animationFrameIndex = (animationEndFrame + animationStartFrame - animationFrameIndex);
 		}
 		// When time runs out, or the index leaves the sheet or the start-end range, the last frame
 		// for the current direction is shown and the animation ends.

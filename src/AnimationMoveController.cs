@@ -29,14 +29,14 @@ public class AnimationMoveController : MonoBehaviour
 
 	private void UpdateAnimation ()
 	{
-		// Finishing does not return here, so this frame still writes a position from the overshot
-		// time.
+		// Finishing does not return here, so this frame still writes a position, with the overshot
+		// time capped at the end.
 		if (animationShowTime >= animationDurationTime)
 		{
 			FinishAnimation();
 		}
 
-		float animationPercentage = (animationShowTime / animationDurationTime);
+		float animationPercentage = Mathf.Min(animationShowTime / animationDurationTime, 1.0f);
 		// X and Y follow a straight line in time. Only Z uses the eased percentage below.
 		Vector3 animationPosition1 = Vector3.Lerp(animationStartPosition, animationEndPosition, animationPercentage);
 		if (gravity < 0)

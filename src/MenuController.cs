@@ -247,7 +247,7 @@ public class MenuController : MonoBehaviour, AdsTools.AdClickListener
 		MenuState clickedMenu = currentMenuState;
 
         //Click time for the statistics
-        float passedTime = Time.time - (menuAnimationStartTime - menuAnimationDuration);
+        float passedTime = Time.time - (menuAnimationStartTime + menuAnimationDuration);
 
         //Apply effects
         bool invalidateClicks = true;

@@ -803,10 +803,10 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 		
 		
 		// The try counter is raised before the compare, so the round ends on the tenth completed
-		// arrow.
+		// arrow, unless time has already ended it.
 		this.numberOfTry ++;
 		
-		if (this.numberOfTry == this.numberOfShots)
+		if (this.numberOfTry == this.numberOfShots && this.shootingStarted)
 		{
 			
 			this.EndGame();

@@ -90,8 +90,9 @@ public class SportCyclingController : MonoBehaviour, AnimationListener {
 								screenPositionSwitcher = true;
 							}
 							// The swipe span is the touch's y delta scaled by the frame time over
-							// the touch time, used as an extent below the finger.
-							fingerMoveProceeded = ProceedFingerMove(theTouch.position, Mathf.Abs((theTouch.deltaPosition.y * Time.deltaTime) / theTouch.deltaTime), theTouch.radius, screenPositionSwitcher);
+							// the touch time, used as an extent below the finger; a touch with no
+							// time of its own has not moved. Any touch that flips a row counts.
+							fingerMoveProceeded = ProceedFingerMove(theTouch.position, theTouch.deltaTime > 0f ? Mathf.Abs((theTouch.deltaPosition.y * Time.deltaTime) / theTouch.deltaTime) : 0f, theTouch.radius, screenPositionSwitcher) || fingerMoveProceeded;
 						}
 					}
 				}

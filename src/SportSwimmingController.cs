@@ -87,13 +87,11 @@ public class SportSwimmingController : MonoBehaviour, AnimationListener {
                             {
                                 screenPositionSwitcher = true;
                             }
-                            // Each touch overwrites clickDetect, so the last touch that hits a
-                            // button decides it. A fault or the start of the animation may be
-                            // missed if an earlier touch hit and a later one did not. The delta is
+                            // A stroke is detected when any touch flips a row. The delta is
                             // scaled by deltaTime / touch.deltaTime to get this frame's share of
-                            // the finger movement.
-                            clickDetect = ProceedFingerMove(touch.position, Mathf.Abs(touch.deltaPosition.y * Time.deltaTime / touch.deltaTime), touch.radius, 
-                                screenPositionSwitcher);
+                            // the finger movement; a touch with no time of its own has not moved.
+                            clickDetect = ProceedFingerMove(touch.position, touch.deltaTime > 0f ? Mathf.Abs(touch.deltaPosition.y * Time.deltaTime / touch.deltaTime) : 0f, touch.radius, 
+                                screenPositionSwitcher) || clickDetect;
                         }
                     }
                 }

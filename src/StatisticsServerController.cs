@@ -47,7 +47,7 @@ public class StatisticsServerController
 		
 		try
 		{
-			DefaultsData data = JsonUtility.FromJson<DefaultsData>(json);
+			DefaultsData data = JsonUtility.FromJson<DefaultsData>(json) ?? DefaultsData.CreateDefaultData();
 			return data;
 		}
 		catch (System.Exception e)
@@ -75,7 +75,7 @@ public class StatisticsServerController
 			string json = www.text;
 			try
 			{
-				configs = JsonUtility.FromJson<ConfigsData>(json);
+				configs = JsonUtility.FromJson<ConfigsData>(json) ?? ConfigsData.CreateConfigsData();
 			}
 			catch (System.Exception e)
 			{
@@ -216,7 +216,7 @@ public class StatisticsServerController
 		{
 			while (!(www.isDone))
 			{
-				StatisticsServerController.WaitForSeconds(1.0f);
+				System.Threading.Thread.Sleep(10);
 			}
 		}
 		

@@ -452,6 +452,7 @@ public class TournamentHelper
 		}
 		else
 		{	// CLUBTHROW
+			orderDescending = true;
 			roundToFullNumber = true;
 			
 			if (levelOfDifficulty == HARD_LEVEL)

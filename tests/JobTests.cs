@@ -69,6 +69,11 @@ public class JobTests
 			Assert.Equal("Archery", game.Screen);
 			Assert.Equal("10", game.Text("TextArrows"));
 			Assert.Equal("POINTS: 0", game.Text("TextPoints"));
+
+			// Time runs out while the last arrow follows through: the round still ends once.
+			game.PlayArchery(9);
+			game.Run("wait 55.1", "hold ButtonAim", "wait 1.1", "tap ButtonShoot", "wait 0.8", "release");
+			Assert.Equal(2, Regex.Matches(game.Output.ToString(), "plays audioClipSoundSportFinished").Count);
 		}
 	}
 

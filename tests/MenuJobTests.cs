@@ -246,7 +246,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void ClickAfterAnOpenedAdIsNotStored()
+	public void ClickAfterAShownAdIsStoredAsTheDefault()
 	{
 		using (TestGame game = new TestGame())
 		{
@@ -254,7 +254,7 @@ public class MenuJobTests
 			game.Run("wait 5");
 			float[] before = ClicksData.GetClicksData().clickTimesData.Single(data => data.screen == "MAIN").times;
 			game.Go("ButtonSettings");
-			Assert.Equal(before, ClicksData.GetClicksData().clickTimesData.Single(data => data.screen == "MAIN").times);
+			Assert.Equal(new[] { 5f }.Concat(before.Take(9)), ClicksData.GetClicksData().clickTimesData.Single(data => data.screen == "MAIN").times);
 			game.Go("ButtonEscape");
 			Assert.NotEqual(before, ClicksData.GetClicksData().clickTimesData.Single(data => data.screen == "SETTINGS").times);
 		}

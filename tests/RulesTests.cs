@@ -252,6 +252,15 @@ public class RulesTests : IDisposable
 		Frames(50);
 		Assert.Equal(0f, material.GetTextureOffset("_MainTex").x, 3);
 		Assert.Equal(2, listener.Calls);
+
+		// Backward from frame 99 to 50: 0.2 s shows frame 89, in the last row.
+		animation.SetAnimationStartFrame(50);
+		animation.SetAnimationEndFrame(99);
+		animation.SetAnimationActive(true);
+		Frames(10);
+		Assert.Equal(14 * 0.04f, material.GetTextureOffset("_MainTex").x, 3);
+		Assert.Equal(0f, material.GetTextureOffset("_MainTex").y, 3);
+		Assert.Equal(2, listener.Calls);
 	}
 
 	private static void Frames(int count)

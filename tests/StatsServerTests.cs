@@ -1,4 +1,10 @@
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.Extensions.Logging;
+using StatsServer;
 using UnityEngine;
 using Xunit;
 
@@ -63,5 +69,24 @@ public class StatsServerTests
 			Assert.False(StatisticsServerController.IsFacebookShared());
 			StatisticsServerController.SendResultToServer(PlayerPrefsManager.GetPlayerId(), 1f, "SPRINT");
 		}
+	}
+
+	[Fact]
+	public void AnEmptyAnswerTakesTheFallbackToo()
+	{
+		WebApplicationBuilder builder = WebApplication.CreateBuilder();
+		builder.Logging.ClearProviders();
+		builder.WebHost.UseUrls("http://127.0.0.1:0");
+		WebApplication empty = builder.Build();
+		empty.MapPost(Server.ScriptPath, () => string.Empty);
+		empty.StartAsync().GetAwaiter().GetResult();
+		using (TestGame game = new TestGame(toMainMenu: false))
+		{
+			HttpClient.DefaultProxy = new WebProxy(empty.Urls.First());
+			game.Run("wait 2.1");
+			Assert.Equal("MainMenu", game.Screen);
+			Assert.Equal(JsonUtility.ToJson(DefaultsData.CreateDefaultData()), JsonUtility.ToJson(StatisticsServerController.GetDefaultsFromServer()));
+		}
+		empty.StopAsync().GetAwaiter().GetResult();
 	}
 }

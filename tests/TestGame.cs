@@ -120,10 +120,10 @@ public sealed class TestGame : IDisposable
 		Go("ButtonNextPlayer");
 	}
 
-	/** Draws, shoots and lets go until the ten arrows are shot */
-	public void PlayArchery()
+	/** Draws, shoots and lets go until that many arrows, by default the ten, are shot */
+	public void PlayArchery(int arrows = 10)
 	{
-		for (int arrow = 0; arrow < 10; arrow++)
+		for (int arrow = 0; arrow < arrows; arrow++)
 		{
 			Run("hold ButtonAim", "wait 1.1", "tap ButtonShoot", "wait 0.8", "release");
 		}

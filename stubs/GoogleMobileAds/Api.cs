@@ -1,6 +1,6 @@
 // Stand-in for the ad network's plugin (GoogleMobileAds.Api): the types the scripts call that
 // src/GoogleMobileAds lacks. No ad network is reached: a loaded interstitial prints that it is
-// shown, then raises OnAdOpening and OnAdClosed.
+// shown, then raises OnAdClosed. Nobody clicks it, so OnAdLeavingApplication is never raised.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -33,8 +33,8 @@ namespace GoogleMobileAds.Api
 		private readonly string adUnitId;
 		private bool loaded;
 
-		public event EventHandler<EventArgs> OnAdOpening;
 		public event EventHandler<EventArgs> OnAdClosed;
+		public event EventHandler<EventArgs> OnAdLeavingApplication { add { } remove { } }
 
 		public InterstitialAd(string adUnitId)
 		{
@@ -59,7 +59,6 @@ namespace GoogleMobileAds.Api
 			}
 			loaded = false;
 			Console.WriteLine("[ads] interstitial " + adUnitId + " shown");
-			OnAdOpening?.Invoke(this, EventArgs.Empty);
 			OnAdClosed?.Invoke(this, EventArgs.Empty);
 		}
 	}

@@ -178,8 +178,13 @@ namespace UnityEngine
 			return JsonSerializer.Serialize(obj, obj.GetType(), options);
 		}
 
+		/** An empty text gives null, as the engine's parser does */
 		public static T FromJson<T>(string json)
 		{
+			if (string.IsNullOrEmpty(json))
+			{
+				return default(T);
+			}
 			return JsonSerializer.Deserialize<T>(json, options);
 		}
 	}
