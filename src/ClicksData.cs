@@ -48,8 +48,7 @@ public class ClicksData
 		}
 		// Averages all ten slots, defaults included. One 2 s click plus nine defaults gives (2 +
 		// 45) / 10 = 4.7 s.
-		float averageTime = totalTime / clickTimeData.times.Length;
-		return averageTime;
+		return totalTime / clickTimeData.times.Length;
 	}
 	
 	public void SaveClickTime (MenuState menuState, float time, bool adShown, bool adClicked)

@@ -102,8 +102,8 @@ public class HighscoresController : MonoBehaviour
         for (int i = 0; i < results.Length; i++)
         {
             // Assumes names holds at least as many entries as results.
-            string name =  (string)names.GetValue(i);		
-            float result = (float)results.GetValue(i);
+            string name =  names[i];		
+            float result = results[i];
 
             // A negative result marks an empty slot. It adds a blank line, is not a record, and
             // leaves previousResult unchanged.
@@ -130,8 +130,7 @@ public class HighscoresController : MonoBehaviour
                 }
                 else
                 {
-                    string namesListTemp = namesList;
-                    namesList = namesListTemp + (i + 1) + ". " + name;
+                    namesList += (i + 1) + ". " + name;
                 }
                 // For example, 12.3 becomes "12.30". The decimal separator follows the current
                 // culture.

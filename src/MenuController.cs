@@ -1136,10 +1136,10 @@ public class MenuController : MonoBehaviour, AdsTools.AdClickListener
 	private void AnimateMenuChange()
 	{
 		//Determine elapsed time
-		float duration = (Time.time - menuAnimationStartTime) / menuAnimationDuration;
+		float animationState = (Time.time - menuAnimationStartTime) / menuAnimationDuration;
 		
 		//If end proceed to the next menu state
-		if(duration >= 1.0f)
+		if(animationState >= 1.0f)
 		{
 			// Lets the next menu change play its transition sound again.
 			animateMenuChangeSoundStarted = false;
@@ -1282,8 +1282,6 @@ public class MenuController : MonoBehaviour, AdsTools.AdClickListener
 			}
 			
 			//Animate containers by moving their position on screen
-			float animationState = duration;
-			
 			// Lerp clamps its factor to the range 0 to 1. The old container slides from 0 to -1100
 			// on z while the new one comes from +1100 to 0. Example: 0.325 s into 0.65 s gives
 			// 0.5, so old is at -550 and new is at +550.

@@ -483,7 +483,7 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 		animationController1.SetAnimationListener(null);
 		
 
-		AnimationController animationController2 = this.archeryBow.gameObject.GetComponent<AnimationController>();
+		AnimationController animationController2 = this.archeryBow.GetComponent<AnimationController>();
 				
 		animationController2.SetAnimationDurationTime(this.animationAimingDuration);
 		animationController2.SetAnimationPlayBackward(true);
@@ -494,7 +494,7 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 		animationController2.SetAnimationListener(this);
 		
 		
-		AnimationMoveController animationMoveController = this.archeryArrow.gameObject.GetComponent<AnimationMoveController>();
+		AnimationMoveController animationMoveController = this.archeryArrow.GetComponent<AnimationMoveController>();
 		
 		animationMoveController.SetAnimationDurationTime(this.animationAimingDuration);
 		animationMoveController.SetAnimationStartPosition(this.animationArrowStartPosition);
@@ -547,8 +547,8 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 		float animationAimingBackwardShowTime = 0f;	//animations are completely revert
 		
 		AnimationController animationController1 = this.archeryArm.GetComponent<AnimationController>();
-		AnimationController animationController2 = this.archeryBow.gameObject.GetComponent<AnimationController>();
-		AnimationMoveController animationMoveController = this.archeryArrow.gameObject.GetComponent<AnimationMoveController>();
+		AnimationController animationController2 = this.archeryBow.GetComponent<AnimationController>();
+		AnimationMoveController animationMoveController = this.archeryArrow.GetComponent<AnimationMoveController>();
 		
 
 		// When the draw is cut short while still playing, the release starts partway so the pose
@@ -698,7 +698,7 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 		Vector3 arrowEndPosition = this.AnimationCalculateArrowShootedPosition();
 		
 		
-		AnimationMoveController animationMoveController = this.archeryArrow.gameObject.GetComponent<AnimationMoveController>();
+		AnimationMoveController animationMoveController = this.archeryArrow.GetComponent<AnimationMoveController>();
 		
 		animationMoveController.SetAnimationDurationTime(0.3f);
 		animationMoveController.SetAnimationStartPosition(this.animationArrowAimingPosition);
@@ -738,10 +738,7 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 		shootedAreaPercent = ((shootedAreaPercent / (this.targetSize / 2)) + 1) / 2;
 		
 		
-		Vector3 arrowShootedPosition = Vector3.Lerp(this.animationArrowShootedPositionTop, this.animationArrowShootedPositionBottom, shootedAreaPercent);
-
-
-		return arrowShootedPosition;
+		return Vector3.Lerp(this.animationArrowShootedPositionTop, this.animationArrowShootedPositionBottom, shootedAreaPercent);
 		
 	}
 
@@ -797,9 +794,7 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 		
 		// Scored from the line positions. Those positions stay fixed after the shot because aiming
 		// has stopped and the lines are hidden.
-		int currentResult = this.GetShootPoints();
-		
-		this.numberOfPoints += currentResult;
+		this.numberOfPoints += this.GetShootPoints();
 		
 		
 		// The try counter is raised before the compare, so the round ends on the tenth completed
@@ -977,7 +972,7 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 	private void UpdateTextValues ()
 	{
 
-		this.textValuePoints.GetComponent<TextMesh>().text = "POINTS: " + Mathf.RoundToInt (this.numberOfPoints);
+		this.textValuePoints.GetComponent<TextMesh>().text = "POINTS: " + this.numberOfPoints;
 		this.textValueArrows.GetComponent<TextMesh>().text = string.Empty + (this.numberOfShots - this.numberOfTry);
 		
 		

@@ -367,7 +367,7 @@ public class SportClubThrowController : MonoBehaviour, AnimationListener {
 				// start sound plays once.
 				if(throwStarted == false) {
 					if(PlayerPrefsManager.GetSettingsSounds()) {
-						AudioSource audioSrc = base.gameObject.GetComponent<AudioSource>();
+						AudioSource audioSrc = gameObject.GetComponent<AudioSource>();
 						audioSrc.clip = audioClipStartShot;
 						audioSrc.Play();
 					}

@@ -281,7 +281,7 @@ public class SportCyclingController : MonoBehaviour, AnimationListener {
 			if (countingTimeLeft > -1f) {
 				if(soundStartPlayed == false) {
 					if(PlayerPrefsManager.GetSettingsSounds()) {
-						AudioSource audioSrc = base.gameObject.GetComponent<AudioSource>();
+						AudioSource audioSrc = gameObject.GetComponent<AudioSource>();
 						audioSrc.clip = audioClipStartShot;
 						audioSrc.Play();
 					}

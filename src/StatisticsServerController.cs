@@ -47,8 +47,7 @@ public class StatisticsServerController
 		
 		try
 		{
-			DefaultsData data = JsonUtility.FromJson<DefaultsData>(json) ?? DefaultsData.CreateDefaultData();
-			return data;
+			return JsonUtility.FromJson<DefaultsData>(json) ?? DefaultsData.CreateDefaultData();
 		}
 		catch (System.Exception e)
 		{
@@ -112,8 +111,7 @@ public class StatisticsServerController
 			}
 			else
 			{
-				string result = www.text;
-				promotion = result;
+				promotion = www.text;
 			}
 			
 			PlayerPrefsManager.SetConfigsPromotion(promotion);
@@ -141,8 +139,7 @@ public class StatisticsServerController
 			}
 			else
 			{
-				string result = www.text;
-				shared = result.ToLower().CompareTo("true") == 0;
+				shared = www.text.ToLower().CompareTo("true") == 0;
 			}
 
 			PlayerPrefsManager.SetFacebookShared(shared);

@@ -21,8 +21,7 @@ public class TournamentHelper
 	
 	public static TournamentData ParseTournamentData(String data)
 	{
-		TournamentData tournamentData = JsonUtility.FromJson<TournamentData>(data);
-		return tournamentData;
+		return JsonUtility.FromJson<TournamentData>(data);
 	}
 	
 	/**
@@ -30,8 +29,7 @@ public class TournamentHelper
 	 */
 	public static String StringifyTournamentData(TournamentData data)
 	{
-		String json = JsonUtility.ToJson(data);
-		return json;
+		return JsonUtility.ToJson(data);
 	}
 
 	/**
@@ -39,8 +37,7 @@ public class TournamentHelper
 	 */
 	public static ScoreData ParseScoreData(String data)
 	{
-		ScoreData scoreData = JsonUtility.FromJson<ScoreData>(data);
-		return scoreData;
+		return JsonUtility.FromJson<ScoreData>(data);
 	}
 	
 	/**
@@ -48,8 +45,7 @@ public class TournamentHelper
 	 */
 	public static String StringifyScoreData(ScoreData data)
 	{
-		string json = JsonUtility.ToJson(data);
-		return json;
+		return JsonUtility.ToJson(data);
 	}
 	
 	/**

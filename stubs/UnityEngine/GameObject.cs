@@ -23,8 +23,6 @@ namespace UnityEngine
 
 		public Transform transform { get; private set; }
 
-		public GameObject gameObject { get { return this; } }
-
 		public bool activeInHierarchy
 		{
 			get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
