@@ -38,7 +38,7 @@ public class AnimationMoveController : MonoBehaviour
 
 		float animationPercentage = Mathf.Min(animationShowTime / animationDurationTime, 1.0f);
 		// X and Y follow a straight line in time. Only Z uses the eased percentage below.
-		Vector3 animationPosition1 = Vector3.Lerp(animationStartPosition, animationEndPosition, animationPercentage);
+		Vector3 animationPositionLinear = Vector3.Lerp(animationStartPosition, animationEndPosition, animationPercentage);
 		if (gravity < 0)
         {
 			// Negative gravity eases in: half the time covers 0.25 of the Z distance.
@@ -49,8 +49,8 @@ public class AnimationMoveController : MonoBehaviour
 			// Positive gravity eases out: half the time covers 1 - 0.25 = 0.75 of the Z distance.
 			animationPercentage = 1.0f - (1.0f - animationPercentage) * (1.0f - animationPercentage);
 		}
-		Vector3 animationPosition2 = Vector3.Lerp(animationStartPosition, animationEndPosition, animationPercentage);
-		gameObject.transform.localPosition = new Vector3(animationPosition1.x, animationPosition1.y, animationPosition2.z);
+		Vector3 animationPositionEased = Vector3.Lerp(animationStartPosition, animationEndPosition, animationPercentage);
+		gameObject.transform.localPosition = new Vector3(animationPositionLinear.x, animationPositionLinear.y, animationPositionEased.z);
 	}
 	
 	private void FinishAnimation()

@@ -129,7 +129,7 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 	private float shootResultMarkerTimeLeft;
 
 
-	private int touchId1 = -1;
+	private int aimingTouchId = -1;
 
 
 
@@ -216,7 +216,7 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 					for (int i = 0; i < Input.touches.Length; i ++)
 					{
 						
-						if (Input.touches[i].fingerId == touchId1)
+						if (Input.touches[i].fingerId == aimingTouchId)
 						{
 							
 							currentSingleTouchFound = true;
@@ -244,7 +244,7 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 					for (int i = 0; i < Input.touches.Length; i ++)
 					{
 						
-						if (Input.touches[i].fingerId != touchId1)
+						if (Input.touches[i].fingerId != aimingTouchId)
 						{
 
 							Ray ray = Camera.main.ScreenPointToRay(Input.touches[i].position);
@@ -322,7 +322,7 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 						for (int i = 0; i < Input.touches.Length; i ++)
 						{
 							
-							if (Input.touches[i].fingerId == touchId1)
+							if (Input.touches[i].fingerId == aimingTouchId)
 							{
 								
 								currentSingleTouchFound = true;
@@ -352,7 +352,7 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 				else if (this.currentAnimation == Animation.NONE && Input.touchCount == 1 && Input.touches[0].phase == TouchPhase.Began)
 				{
 
-					this.touchId1 = Input.touches[0].fingerId;
+					this.aimingTouchId = Input.touches[0].fingerId;
 
 					Ray ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
 					
@@ -399,7 +399,7 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 	public void StartGame ()
 	{
 		
-		this.touchId1 = -1;
+		this.aimingTouchId = -1;
 		
 		this.shootingStarted = true;
 		this.shootingStartTime = Time.time;
@@ -418,7 +418,7 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 	private void EndGame ()
 	{
 		
-		this.touchId1 = -1;
+		this.aimingTouchId = -1;
 		
 		this.lineX.SetActive (false);
 		this.lineY.SetActive (false);
@@ -473,25 +473,25 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 		this.shootResultMarker.GetComponent<TextMesh>().text = string.Empty;
 		
 		
-		AnimationController animationController1 = this.archeryArm.GetComponent<AnimationController>();
+		AnimationController animationControllerArm = this.archeryArm.GetComponent<AnimationController>();
 		
-		animationController1.SetAnimationDurationTime(this.animationAimingDuration);
-		animationController1.SetAnimationPlayBackward(true);
-		animationController1.SetAnimationRepeat(false);
-		animationController1.SetTextureTilesY(25);
-		animationController1.SetAnimationActive(true);
-		animationController1.SetAnimationListener(null);
+		animationControllerArm.SetAnimationDurationTime(this.animationAimingDuration);
+		animationControllerArm.SetAnimationPlayBackward(true);
+		animationControllerArm.SetAnimationRepeat(false);
+		animationControllerArm.SetTextureTilesY(25);
+		animationControllerArm.SetAnimationActive(true);
+		animationControllerArm.SetAnimationListener(null);
 		
 
-		AnimationController animationController2 = this.archeryBow.GetComponent<AnimationController>();
+		AnimationController animationControllerBow = this.archeryBow.GetComponent<AnimationController>();
 				
-		animationController2.SetAnimationDurationTime(this.animationAimingDuration);
-		animationController2.SetAnimationPlayBackward(true);
-		animationController2.SetAnimationRepeat(false);
-		animationController2.SetTextureTilesY(25);
-		animationController2.SetAnimationActive(true);
+		animationControllerBow.SetAnimationDurationTime(this.animationAimingDuration);
+		animationControllerBow.SetAnimationPlayBackward(true);
+		animationControllerBow.SetAnimationRepeat(false);
+		animationControllerBow.SetTextureTilesY(25);
+		animationControllerBow.SetAnimationActive(true);
 		// As in the other steps, the bow alone carries the listener so the draw finishes once.
-		animationController2.SetAnimationListener(this);
+		animationControllerBow.SetAnimationListener(this);
 		
 		
 		AnimationMoveController animationMoveController = this.archeryArrow.GetComponent<AnimationMoveController>();
@@ -546,8 +546,8 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 		 */
 		float animationAimingBackwardShowTime = 0f;	//animations are completely revert
 		
-		AnimationController animationController1 = this.archeryArm.GetComponent<AnimationController>();
-		AnimationController animationController2 = this.archeryBow.GetComponent<AnimationController>();
+		AnimationController animationControllerArm = this.archeryArm.GetComponent<AnimationController>();
+		AnimationController animationControllerBow = this.archeryBow.GetComponent<AnimationController>();
 		AnimationMoveController animationMoveController = this.archeryArrow.GetComponent<AnimationMoveController>();
 		
 
@@ -558,31 +558,31 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 		if (this.currentAnimation == Animation.AIMING)
 		{
 			
-			float percentOfTimeShown = animationController1.GetAnimationShowTime() / this.animationAimingDuration;
+			float percentOfTimeShown = animationControllerArm.GetAnimationShowTime() / this.animationAimingDuration;
 			
 			animationAimingBackwardShowTime = (1f - percentOfTimeShown) * this.animationAimingInterruptionDuration;
 			
 		}
 		
 		
-		animationController1.SetAnimationDurationTime(this.animationAimingInterruptionDuration);
-		animationController1.SetAnimationPlayBackward(false);
-		animationController1.SetAnimationRepeat(false);
-		animationController1.SetTextureTilesY(25);
-		animationController1.SetAnimationActive(true);
-		animationController1.SetAnimationListener(null);
-		animationController1.SetAnimationShowTime(animationAimingBackwardShowTime);
+		animationControllerArm.SetAnimationDurationTime(this.animationAimingInterruptionDuration);
+		animationControllerArm.SetAnimationPlayBackward(false);
+		animationControllerArm.SetAnimationRepeat(false);
+		animationControllerArm.SetTextureTilesY(25);
+		animationControllerArm.SetAnimationActive(true);
+		animationControllerArm.SetAnimationListener(null);
+		animationControllerArm.SetAnimationShowTime(animationAimingBackwardShowTime);
 		
 		
-		animationController2.SetAnimationDurationTime(this.animationAimingInterruptionDuration);
-		animationController2.SetAnimationPlayBackward(false);
-		animationController2.SetAnimationRepeat(false);
-		animationController2.SetTextureTilesY(25);
-		animationController2.SetAnimationActive(true);
+		animationControllerBow.SetAnimationDurationTime(this.animationAimingInterruptionDuration);
+		animationControllerBow.SetAnimationPlayBackward(false);
+		animationControllerBow.SetAnimationRepeat(false);
+		animationControllerBow.SetTextureTilesY(25);
+		animationControllerBow.SetAnimationActive(true);
 		// Only the bow reports back, so each step ends with a single ProceedAnimationFinished
 		// call. The arm and arrow controllers have no listener.
-		animationController2.SetAnimationListener(this);
-		animationController2.SetAnimationShowTime(animationAimingBackwardShowTime);
+		animationControllerBow.SetAnimationListener(this);
+		animationControllerBow.SetAnimationShowTime(animationAimingBackwardShowTime);
 		
 		
 		animationMoveController.SetAnimationDurationTime(this.animationAimingInterruptionDuration);
@@ -596,7 +596,7 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 		this.currentAnimation = Animation.AIMING_INTERRUPTED;
 		
 		
-		this.touchId1 = -1;
+		this.aimingTouchId = -1;
 		
 		this.buttonLeft.GetComponent<MeshRenderer>().material = this.materialButtonLeftDisabled;
 		this.buttonRight.GetComponent<MeshRenderer>().material = this.materialButtonRightDisabled;
@@ -710,7 +710,7 @@ public class SportArcheryController : MonoBehaviour, AnimationListener
 		this.currentAnimation = Animation.SHOOTING;
 		
 
-		this.touchId1 = -1;
+		this.aimingTouchId = -1;
 		
 		this.buttonLeft.GetComponent<MeshRenderer>().material = this.materialButtonLeftDisabled;
 		this.buttonRight.GetComponent<MeshRenderer>().material = this.materialButtonRightDisabled;

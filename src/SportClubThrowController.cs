@@ -310,22 +310,22 @@ public class SportClubThrowController : MonoBehaviour, AnimationListener {
 			controllerClub.SetGravity(1);
 			controllerClub.SetAnimationActive(true);
 
-			AnimationRotationController controllerClub2 = animationClub.GetComponent<AnimationRotationController>();
+			AnimationRotationController controllerClubRotation = animationClub.GetComponent<AnimationRotationController>();
 			// The rotation loops forever and gives no callback; only the club's move controller
 			// advances the phase.
-			controllerClub2.SetAnimationListener(null);
-			controllerClub2.SetAnimationDirection(new Vector3(0, -360, 0));
-			controllerClub2.SetAnimationStartRotation(clubStartRotation);
-			controllerClub2.SetAnimationDurationTime(0.4f);
-			controllerClub2.SetIsAnimationInfinite(true);
-			controllerClub2.SetAnimationActive(true);
+			controllerClubRotation.SetAnimationListener(null);
+			controllerClubRotation.SetAnimationDirection(new Vector3(0, -360, 0));
+			controllerClubRotation.SetAnimationStartRotation(clubStartRotation);
+			controllerClubRotation.SetAnimationDurationTime(0.4f);
+			controllerClubRotation.SetIsAnimationInfinite(true);
+			controllerClubRotation.SetAnimationActive(true);
 
-			AnimationMoveController controller2 = animationContainer.GetComponent<AnimationMoveController>();
-			controller2.SetAnimationListener(null);
-			controller2.SetAnimationStartPosition(animationContainerStartPosition);
-			controller2.SetAnimationEndPosition(animationContainerEndPosition);
-			controller2.SetAnimationDurationTime(flightDuration);
-			controller2.SetAnimationActive(true);
+			AnimationMoveController controllerContainer = animationContainer.GetComponent<AnimationMoveController>();
+			controllerContainer.SetAnimationListener(null);
+			controllerContainer.SetAnimationStartPosition(animationContainerStartPosition);
+			controllerContainer.SetAnimationEndPosition(animationContainerEndPosition);
+			controllerContainer.SetAnimationDurationTime(flightDuration);
+			controllerContainer.SetAnimationActive(true);
 
 			throwPhase = ThrowPhase.PHASE_6;
 		} else if(throwPhase == ThrowPhase.PHASE_6) {
@@ -346,8 +346,8 @@ public class SportClubThrowController : MonoBehaviour, AnimationListener {
 		} else if(throwPhase == ThrowPhase.END) {
 			animationBase.GetComponent<MeshRenderer>().material = animationBaseEndMaterial;
 
-			AnimationRotationController controllerClub2 = animationClub.GetComponent<AnimationRotationController>();
-			controllerClub2.SetAnimationActive(false);
+			AnimationRotationController controllerClubRotation = animationClub.GetComponent<AnimationRotationController>();
+			controllerClubRotation.SetAnimationActive(false);
 		}
 	}
 

@@ -292,23 +292,22 @@ public class SportCyclingController : MonoBehaviour, AnimationListener {
 				textValueCounting.GetComponent<TextMesh>().text = string.Empty;
 				textValueTime.GetComponent<TextMesh>().text = "TIME: " + Mathf.Max(resultTime, 0f).ToString("F2");
 			}
-			// This holds metres left, not time.
-			float cyclingTimeLeft = cyclingDistance - coveredDistance;
-			textValueDistance.GetComponent<TextMesh>().text = string.Empty + Mathf.Max(cyclingTimeLeft, 0f).ToString("F1") + "m";
+			float cyclingDistanceLeft = cyclingDistance - coveredDistance;
+			textValueDistance.GetComponent<TextMesh>().text = string.Empty + Mathf.Max(cyclingDistanceLeft, 0f).ToString("F1") + "m";
 			
 			float lastPositionX = animationRoadStartPosition.x;
 			// The road moves its full length of 50000 units over the 500 m course.
 			lastPositionX -= coveredDistance / cyclingDistance * animationRoadLength;
 			roadAnimation.transform.localPosition = new Vector3(lastPositionX, roadAnimation.transform.localPosition.y, roadAnimation.transform.localPosition.z);
 
-			float lastRotationX = animationWheelStartRotation.y;
+			float lastRotationRear = animationWheelStartRotation.y;
 			// One turn of the rear wheel per 8 m and of the front wheel per 6 m.
-			lastRotationX -= coveredDistance / 8 * 360f;
-			wheelRearAnimation.transform.localRotation = Quaternion.Euler(new Vector3(animationWheelStartRotation.x, lastRotationX, animationWheelStartRotation.z));
+			lastRotationRear -= coveredDistance / 8 * 360f;
+			wheelRearAnimation.transform.localRotation = Quaternion.Euler(new Vector3(animationWheelStartRotation.x, lastRotationRear, animationWheelStartRotation.z));
 
-			float lastRotationX2 = animationWheelStartRotation.y;
-			lastRotationX2 -= coveredDistance / 6 * 360f;
-			wheelFrontAnimation.transform.localRotation = Quaternion.Euler(new Vector3(animationWheelStartRotation.x, lastRotationX2, animationWheelStartRotation.z));
+			float lastRotationFront = animationWheelStartRotation.y;
+			lastRotationFront -= coveredDistance / 6 * 360f;
+			wheelFrontAnimation.transform.localRotation = Quaternion.Euler(new Vector3(animationWheelStartRotation.x, lastRotationFront, animationWheelStartRotation.z));
 		}
 	}
 
@@ -331,13 +330,13 @@ public class SportCyclingController : MonoBehaviour, AnimationListener {
 	}
 
 	private float CalculateAnimationDuration() {
-		float animationIdleDuration = 0.75f;
+		float animationSpeedUpDuration = 0.75f;
 		float animationStartDuration = 1.25f;
 
 		float animationSpeedPower = (distanceByClicks) / 12f;
 		animationSpeedPower = Mathf.Min(1f, Mathf.Max(0f, animationSpeedPower));
 		// 0 m of stock gives a 1.25 s loop; 12 m or more gives 0.5 s.
-		return (animationStartDuration - (animationIdleDuration * animationSpeedPower));
+		return (animationStartDuration - (animationSpeedUpDuration * animationSpeedPower));
 	}
 
 }

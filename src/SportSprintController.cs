@@ -351,14 +351,14 @@ public class SportSprintController : MonoBehaviour, AnimationListener {
     /// <summary>
     /// The loop gets faster as more click distance is stored. Stored distance is scaled by 2.5 and
     /// clamped to 0-1, then the result runs from 0.65 s (idle) down to 0.45 s. For example, 1.25
-    /// stored gives 0.65 - 0.2*0.5 = 0.55 s. The names min/max do not match the range they produce.
+    /// stored gives 0.65 - 0.2*0.5 = 0.55 s.
     /// </summary>
     private float CalculateAnimationDuration()
     {
-        float minDuration = 0.2f;
+        float speedUpDuration = 0.2f;
         float maxDuration = 0.65f;
-        float duration = distanceByClicks / 2.5f;
-        duration = Mathf.Min(1f, Mathf.Max(0f, duration));
-        return maxDuration - minDuration * duration;
+        float speedPower = distanceByClicks / 2.5f;
+        speedPower = Mathf.Min(1f, Mathf.Max(0f, speedPower));
+        return maxDuration - speedUpDuration * speedPower;
     }
 }

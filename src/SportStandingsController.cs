@@ -48,7 +48,7 @@ public class SportStandingsController : MonoBehaviour {
             haveNextPlayers = !TournamentHelper.IsSportSwimmingFinished(tournamentData);
             playersResults = TournamentHelper.GetSportSwimmingResults(tournamentData);
         }
-        else // Sport.CLUB_THROW
+        else // Sport.CLUBTHROW
         {
             haveNextPlayers = !TournamentHelper.IsSportClubThrowFinished(tournamentData);
             playersResults = TournamentHelper.GetSportClubThrowResults(tournamentData);

@@ -412,11 +412,11 @@ public class SportSwimmingController : MonoBehaviour, AnimationListener {
     /// </summary>
     private float CalculateAnimationDuration()
     {
-        float minDuration = 0.6f;
+        float speedUpDuration = 0.6f;
         float maxDuration = 1.4f;
-        float duration = distanceByClicks / 8f;
-        duration = Mathf.Min(1f, Mathf.Max(0f, duration));
-        return maxDuration - minDuration * duration;
+        float speedPower = distanceByClicks / 8f;
+        speedPower = Mathf.Min(1f, Mathf.Max(0f, speedPower));
+        return maxDuration - speedUpDuration * speedPower;
     }
 
 }

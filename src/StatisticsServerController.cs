@@ -160,20 +160,20 @@ public class StatisticsServerController
 		
 		// Add checksum to data
 		MD5 md5Hash = MD5.Create();
-		byte[] bytes1 = Encoding.ASCII.GetBytes(checksumConstant + ";" + data);
-		byte[] bytes2 = md5Hash.ComputeHash(bytes1);
+		byte[] dataBytes = Encoding.ASCII.GetBytes(checksumConstant + ";" + data);
+		byte[] hashBytes = md5Hash.ComputeHash(dataBytes);
 		StringBuilder sb = new StringBuilder();
 		
-		for (int i = 0; i < bytes2.Length; i++)
+		for (int i = 0; i < hashBytes.Length; i++)
 		{
-			sb.Append(bytes2[i].ToString("X2"));
+			sb.Append(hashBytes[i].ToString("X2"));
 		}
 		
 		data = data + ";" + sb.ToString();
 		
 		// Convert data to base64 string
-		byte[] bytes3 = Encoding.UTF8.GetBytes(data);
-		data = System.Convert.ToBase64String(bytes3);
+		byte[] tokenBytes = Encoding.UTF8.GetBytes(data);
+		data = System.Convert.ToBase64String(tokenBytes);
 		
 		// Convert invalid URL characters in base64 encoded string
 		data = data.Replace('=', '.').Replace('+', '-').Replace('/', '_');

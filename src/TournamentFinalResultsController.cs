@@ -57,25 +57,25 @@ public class TournamentFinalResultsController : MonoBehaviour
 		}
 
 		// Archery results order is descending, so more points is better result and better place
-		float[] sportArcheryResults = TournamentHelper.GetSportArcheryResults(tournamentData);
-		int[] resultsOrder = TournamentHelper.GetResultsOrder(sportArcheryResults, true);
-		AddMedalsToPlayers(sportArcheryResults, resultsOrder, medalData);
+		float[] sportResults = TournamentHelper.GetSportArcheryResults(tournamentData);
+		int[] resultsOrder = TournamentHelper.GetResultsOrder(sportResults, true);
+		AddMedalsToPlayers(sportResults, resultsOrder, medalData);
 		
-		sportArcheryResults = TournamentHelper.GetSportCyclingResults(tournamentData);
-		resultsOrder = TournamentHelper.GetResultsOrder(sportArcheryResults, false);
-		AddMedalsToPlayers(sportArcheryResults, resultsOrder, medalData);
+		sportResults = TournamentHelper.GetSportCyclingResults(tournamentData);
+		resultsOrder = TournamentHelper.GetResultsOrder(sportResults, false);
+		AddMedalsToPlayers(sportResults, resultsOrder, medalData);
 
-		sportArcheryResults = TournamentHelper.GetSportSwimmingResults(tournamentData);
-		resultsOrder = TournamentHelper.GetResultsOrder(sportArcheryResults, false);
-		AddMedalsToPlayers(sportArcheryResults, resultsOrder, medalData);
+		sportResults = TournamentHelper.GetSportSwimmingResults(tournamentData);
+		resultsOrder = TournamentHelper.GetResultsOrder(sportResults, false);
+		AddMedalsToPlayers(sportResults, resultsOrder, medalData);
 
-		sportArcheryResults = TournamentHelper.GetSportClubThrowResults(tournamentData);
-		resultsOrder = TournamentHelper.GetResultsOrder(sportArcheryResults, true);
-		AddMedalsToPlayers(sportArcheryResults, resultsOrder, medalData);
+		sportResults = TournamentHelper.GetSportClubThrowResults(tournamentData);
+		resultsOrder = TournamentHelper.GetResultsOrder(sportResults, true);
+		AddMedalsToPlayers(sportResults, resultsOrder, medalData);
 
-		sportArcheryResults = TournamentHelper.GetSportSprintResults(tournamentData);
-		resultsOrder = TournamentHelper.GetResultsOrder(sportArcheryResults, false);
-		AddMedalsToPlayers(sportArcheryResults, resultsOrder, medalData);
+		sportResults = TournamentHelper.GetSportSprintResults(tournamentData);
+		resultsOrder = TournamentHelper.GetResultsOrder(sportResults, false);
+		AddMedalsToPlayers(sportResults, resultsOrder, medalData);
 		
 		// Calculate medals points
 		MedalData[] playerFinalResults = new MedalData[TournamentHelper.COUNT_OF_PLAYERS];
