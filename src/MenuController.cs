@@ -326,7 +326,7 @@ public class MenuController : MonoBehaviour, AdsTools.AdClickListener
 			{
 				objectButtonPlayersNumberMinus.GetComponent<MeshRenderer>().material = materialButtonMinus;
 			}
-			if(contextTournamentPlayers == 9)
+			if(contextTournamentPlayers == TournamentHelper.COUNT_OF_PLAYERS)
 			{
 				objectButtonPlayersNumberPlus.GetComponent<MeshRenderer>().material = materialButtonPlusDisabled;
 			}
@@ -344,7 +344,7 @@ public class MenuController : MonoBehaviour, AdsTools.AdClickListener
 			{
 				objectButtonDifficultyLevelMinus.GetComponent<MeshRenderer>().material = materialButtonMinus;
 			}
-			if(contextTournamentDifficulty == 3)
+			if(contextTournamentDifficulty == TournamentHelper.HARD_LEVEL)
 			{
 				objectButtonDifficultyLevelPlus.GetComponent<MeshRenderer>().material = materialButtonPlusDisabled;
 			}
@@ -386,7 +386,7 @@ public class MenuController : MonoBehaviour, AdsTools.AdClickListener
 		else if(buttonName.Equals("ButtonPlayersPlus"))
 		{
 			//1 to 9 player limit
-			if(contextTournamentPlayers < 9)
+			if(contextTournamentPlayers < TournamentHelper.COUNT_OF_PLAYERS)
 			{
 				contextTournamentPlayers++;
 			}
@@ -402,7 +402,7 @@ public class MenuController : MonoBehaviour, AdsTools.AdClickListener
 			{
 				objectButtonPlayersNumberMinus.GetComponent<MeshRenderer>().material = materialButtonMinus;
 			}
-			if(contextTournamentPlayers == 9)
+			if(contextTournamentPlayers == TournamentHelper.COUNT_OF_PLAYERS)
 			{
 				objectButtonPlayersNumberPlus.GetComponent<MeshRenderer>().material = materialButtonPlusDisabled;
 			}
@@ -431,7 +431,7 @@ public class MenuController : MonoBehaviour, AdsTools.AdClickListener
 			{
 				objectButtonPlayersNumberMinus.GetComponent<MeshRenderer>().material = materialButtonMinus;
 			}
-			if(contextTournamentPlayers == 9)
+			if(contextTournamentPlayers == TournamentHelper.COUNT_OF_PLAYERS)
 			{
 				objectButtonPlayersNumberPlus.GetComponent<MeshRenderer>().material = materialButtonPlusDisabled;
 			}
@@ -444,7 +444,7 @@ public class MenuController : MonoBehaviour, AdsTools.AdClickListener
 		else if(buttonName.Equals("ButtonOpponentsPlus"))
 		{
 			//1 to 3 difficulty level
-			if(contextTournamentDifficulty < 3)
+			if(contextTournamentDifficulty < TournamentHelper.HARD_LEVEL)
 			{
 				contextTournamentDifficulty++;
 			}
@@ -460,7 +460,7 @@ public class MenuController : MonoBehaviour, AdsTools.AdClickListener
 			{
 				objectButtonDifficultyLevelMinus.GetComponent<MeshRenderer>().material = materialButtonMinus;
 			}
-			if(contextTournamentDifficulty == 3)
+			if(contextTournamentDifficulty == TournamentHelper.HARD_LEVEL)
 			{
 				objectButtonDifficultyLevelPlus.GetComponent<MeshRenderer>().material = materialButtonPlusDisabled;
 			}
@@ -489,7 +489,7 @@ public class MenuController : MonoBehaviour, AdsTools.AdClickListener
 			{
 				objectButtonDifficultyLevelMinus.GetComponent<MeshRenderer>().material = materialButtonMinus;
 			}
-			if(contextTournamentDifficulty == 3)
+			if(contextTournamentDifficulty == TournamentHelper.HARD_LEVEL)
 			{
 				objectButtonDifficultyLevelPlus.GetComponent<MeshRenderer>().material = materialButtonPlusDisabled;
 			}

@@ -81,8 +81,8 @@ public class PlayerPrefsManager
 
     public static int GetDefaultsDifficultyLevel()
     {
-        // Difficulty falls back to 2 when the key is absent.
-        return PlayerPrefs.HasKey(KEY_DEFAULTS_DIFFICULTY_LEVEL) ? int.Parse(PlayerPrefs.GetString(KEY_DEFAULTS_DIFFICULTY_LEVEL)) : 2;
+        // Difficulty falls back to the medium level when the key is absent.
+        return PlayerPrefs.HasKey(KEY_DEFAULTS_DIFFICULTY_LEVEL) ? int.Parse(PlayerPrefs.GetString(KEY_DEFAULTS_DIFFICULTY_LEVEL)) : TournamentHelper.MEDIUM_LEVEL;
     }
 
     public static void SetSettingsVibrations(bool value)
