@@ -57,8 +57,8 @@ public class TournamentHelper
 		String[] allNames = new String[COUNT_OF_PLAYERS];
 		
 		String[] configPlayers = tournamentData.GetConfigPlayersNames();
-		int numberOfDefaultPlayers = configPlayers.Length;
-		int numberOfComputerPlayers = allNames.Length - numberOfDefaultPlayers;
+		int numberOfConfigPlayers = configPlayers.Length;
+		int numberOfComputerPlayers = allNames.Length - numberOfConfigPlayers;
 		
 		for (int i = 0; i < allNames.Length; i++)
 		{
